@@ -233,9 +233,7 @@ public class MixingItems : MonoBehaviour
             ActionUpEvent();
         if (ItemsType != objItemTypes.ButterClick)
         {
-            // The x upper bound is compared against YArea.y, not XArea.y, so the box's right edge
-            // follows the YArea maximum.
-            if (gameObject.transform.position.x > XArea.x && gameObject.transform.position.y > YArea.x && gameObject.transform.position.x < YArea.y && gameObject.transform.position.y < YArea.y)
+            if (gameObject.transform.position.x > XArea.x && gameObject.transform.position.y > YArea.x && gameObject.transform.position.x < XArea.y && gameObject.transform.position.y < YArea.y)
             {
                 // Disabling the collider blocks further drags and a second sequence while the
                 // coroutine runs.

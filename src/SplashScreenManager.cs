@@ -133,5 +133,6 @@ public class SplashScreenManager : MonoBehaviour
     IEnumerator Co_DelAudioSource(AudioSource audioSource)
     {
         yield return new WaitForSeconds(2f);
+        Destroy(audioSource);
     }
 }
