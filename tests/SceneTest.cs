@@ -19,6 +19,7 @@ public abstract class SceneTest : IDisposable
     protected SceneTest()
     {
         Engine.Reset();
+        buttons = 0;
         AdsHandler.VideoWatchedToEnd = false;
         Console.SetOut(log);
         Make("Main Camera", typeof(Camera));
@@ -52,7 +53,7 @@ public abstract class SceneTest : IDisposable
     protected static GameObject Button(string name, GameObject target, string actionUp, int value = 0, string actionDown = null, params Type[] components)
     {
         GameObject obj = Make(name, components);
-        obj.transform.localPosition = new Vector3(20 + 3 * buttons++ % 60, 20);
+        obj.transform.localPosition = new Vector3(20 + 3 * buttons++, 20);
         cs2dButton button = obj.AddComponent<cs2dButton>();
         button.targetObject = target;
         button.ActionUp = actionUp;

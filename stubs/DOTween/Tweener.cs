@@ -72,14 +72,14 @@ namespace DG.Tweening
         // False once the tween has completed.
         internal bool Update()
         {
-            double elapsed = Engine.time - created - delay + 1e-6;
-            if (elapsed < 0)
+            double elapsed = Engine.time - created - delay;
+            if (elapsed < -1e-6)
             {
                 return true;
             }
             apply ??= begin(relative);
-            double done = duration > 0 ? elapsed / duration : loops;
-            if (loops >= 0 && done >= loops)
+            double done = duration > 0 ? Math.Max(0, elapsed) / duration : loops;
+            if (loops >= 0 && done >= loops - 1e-6)
             {
                 apply(loops % 2);
                 onComplete?.Invoke();

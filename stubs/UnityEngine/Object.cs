@@ -154,7 +154,7 @@ namespace UnityEngine
 
         public override string name { get => gameObject.name; set => gameObject.name = value; }
 
-        internal override bool IsDestroyed => destroyed || (gameObject != null && gameObject.destroyed);
+        internal override bool IsDestroyed => destroyed || (gameObject is not null && gameObject.destroyed);
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
     }
