@@ -246,6 +246,131 @@ public class ActivityTests : SceneTest
         Assert.Equal((true, false, true), (Get<SpriteRenderer>("MBMix3").enabled, Get<SpriteRenderer>("MBMix1").enabled, Get<cs2dButton>("Hand").enabled));
     }
 
+    [Fact]
+    public void PressesHeldToTheEndStepTheSlimeAndTheSecondEndsTheRound()
+    {
+        SMScene9Pressing scene = Activity<SMScene9Pressing>("Scene9");
+        Make("Hand").transform.localPosition = new Vector3(0, -7);
+        Make("MBMix1", typeof(SpriteRenderer)).transform.localPosition = new Vector3(0, 5);
+        Make("MBMix2", typeof(SpriteRenderer));
+        Names("Hand1", "Hand2");
+        Make("Needle").transform.localEulerAngles = new Vector3(0, 0, 90);
+        Make("Slip1", Make("MBMix5"), typeof(SpriteRenderer), typeof(FallingScreen)).GetComponent<SpriteRenderer>().enabled = false;
+        GameObject press = Button("PressBtn", scene.gameObject, "PressingUp", 0, "Pressing");
+        Engine.Frame(1f / 60);
+        Engine.Run(1f);
+        Assert.Equal((0f, 0f, 22, "Frist2"), (At("Hand").y, At("MBMix1").y, Get<SpriteRenderer>("MBMix2").sortingOrder, Get<SpriteRenderer>("MBMix1").sprite.name));
+        string[] shapes = new[] { "Frist2", "Second2", "Second2", "Third2", "Second2" };
+        for (int i = 0; i < shapes.Length; i++)
+        {
+            Press(press);
+            Engine.Run(i == 0 || i == 2 ? 1.5f : 3.05f);
+            Assert.InRange(GameObject.Find("Hand1").transform.localScale.x, 0.8f, 0.95f);
+            Assert.Equal(shapes[i], Get<SpriteRenderer>("MBMix1").sprite.name);
+            Assert.Equal(shapes[i], Get<SpriteRenderer>("MBMix2").sprite.name);
+            Release();
+            Engine.Run(i == 3 ? 4.5f : 1.1f);
+            Assert.Equal((90f, 1f), (GameObject.Find("Needle").transform.localEulerAngles.z, GameObject.Find("Hand1").transform.localScale.x));
+            if (i == 3)
+            {
+                Assert.Equal((-7f, false, -0.6f, 1), (At("Hand").y, Get<SpriteRenderer>("MBMix2").enabled, At("Forward").y, Ads(Log)));
+                Tap("RestBtn");
+                Assert.Equal("Frist2", Get<SpriteRenderer>("MBMix1").sprite.name);
+            }
+        }
+        scene.gameObject.SendMessage("ShowSplash");
+        Engine.Run(1.05f);
+        Assert.True(Get<SpriteRenderer>("Slip1").enabled);
+        Engine.Run(1.5f);
+        Assert.Equal((0.7f, 1), (GameObject.Find("MBMix1").transform.localScale.x, Ads(Log)));
+    }
+
+    [Fact]
+    public void StretchesToTheBoundFillTheBarUntilTheHandsStopAndResetRestoresThem()
+    {
+        Activity<SMScene10Stretch>("Scene10");
+        ImageCollection images = Add<ImageCollection>("Images");
+        Array.ForEach(new[] { "BreakImage", "SplashImage", "StrachBaseLeft", "StrachBaseRight", "StrachLeft", "StrachRight" }, field => Set(images, field, Sprites(field)));
+        Array.ForEach(new[] { "MBMix1", "MBMix3" }, name => Make(name, typeof(SpriteRenderer)).transform.localScale = new Vector3(0.5f, 0.5f, 0.5f));
+        Make("BarImage", typeof(Image));
+        Make("Splash1", Make("MBMix5"), typeof(SpriteRenderer));
+        GameObject left = Make("HandL1", typeof(DragBounds1));
+        left.transform.localPosition = new Vector3(-2.15f, -1);
+        Make("HandR2", typeof(BoxCollider)).transform.localPosition = new Vector3(2.15f, -1);
+        GameManager.Instance.countMaxPower = 3;
+        Engine.Frame(1f / 60);
+        Assert.Equal(("StrachBaseLeft2", "StrachBaseRight2", "BreakImage2", "SplashImage2"), (Get<SpriteRenderer>("MBMix1").sprite.name, Get<SpriteRenderer>("MBMix3").sprite.name, Get<Image>("BarImage").sprite.name, Get<SpriteRenderer>("Splash1").sprite.name));
+        Assert.Equal(0, GameManager.Instance.countMaxPower);
+        Press(left);
+        Press(new Vector3(-3.5f, -1));
+        Assert.Equal((3.5f, "StrachLeft2", "StrachRight2"), (At("HandR2").x, Get<SpriteRenderer>("MBMix1").sprite.name, Get<SpriteRenderer>("MBMix3").sprite.name));
+        Release();
+        Engine.Run(0.6f);
+        Assert.Equal((-2.15f, 0.5f, "StrachBaseLeft2", 0, 0f), (At("HandL1").x, GameObject.Find("MBMix1").transform.localScale.x, Get<SpriteRenderer>("MBMix1").sprite.name, GameManager.Instance.countMaxPower, Fill));
+        for (int round = 1; round <= 2; round++)
+        {
+            for (int stretch = 1; stretch <= 5; stretch++)
+            {
+                Press(left);
+                Press(new Vector3(-6, -1));
+                Assert.Equal((-4.5f, 4.5f, 1f, stretch), (At("HandL1").x, At("HandR2").x, GameObject.Find("MBMix3").transform.localScale.x, GameManager.Instance.countMaxPower));
+                Release();
+                Engine.Run(0.6f);
+                Assert.Equal(stretch / 5f, Fill, 4);
+            }
+            Assert.False(left.GetComponent<BoxCollider>().enabled || Get<BoxCollider>("HandR2").enabled || left.GetComponent<DragBounds1>().enabled);
+            Engine.Run(4f);
+            Assert.Equal((-0.6f, 1), (At("Home").y, Ads(Log)));
+            Tap("RestBtn");
+            Engine.Run(0.6f);
+            Assert.Equal((-2.15f, 2.15f, 0.5f, "StrachBaseRight2", 0, 0f), (At("HandL1").x, At("HandR2").x, GameObject.Find("MBMix3").transform.localScale.x, Get<SpriteRenderer>("MBMix3").sprite.name, GameManager.Instance.countMaxPower, Fill));
+            Assert.True(left.GetComponent<BoxCollider>().enabled && Get<BoxCollider>("HandR2").enabled && left.GetComponent<DragBounds1>().enabled);
+        }
+    }
+
+    [Fact]
+    public void StickingPressesFillTheBarOncePerAnimationAndTheNextBurstsTheSlime()
+    {
+        Activity<SMScene11Sticking>("Scene11");
+        Make("MBMix1", typeof(SpriteRenderer));
+        Add<ImageCollection>("Images").BaseImage = Sprites("Base");
+        Names("ClickSet", "Hand1", "Hand2");
+        Make("MBMix3", typeof(_2dxFX_Jelly));
+        Make("sticky", typeof(AudioSource));
+        GameObject box1 = Box("Box1", -1), box2 = Box("Box2", 1);
+        Engine.Frame(1f / 60);
+        Assert.Equal(("Base2", true), (Get<SpriteRenderer>("MBMix1").sprite.name, AdsHandler.Instance.BannerShown));
+        Transform marks = GameObject.Find("ClickSet").transform, pieces = GameObject.Find("JelSet").transform;
+        for (int round = 1; round <= 2; round++)
+        {
+            Tap(box1);
+            Tap(box1);
+            Tap(box2);
+            Assert.Equal(("MultiFinger2", "SingleFinger2"), (marks.GetChild(0).GetComponent<SpriteRenderer>().sprite.name, marks.GetChild(1).GetComponent<SpriteRenderer>().sprite.name));
+            Engine.Run(0.6f);
+            Assert.Equal((2, 2 / 30f, true), (marks.childCount, Fill, Get<AudioSource>("sticky").isPlaying));
+            for (int count = 4; count <= 30; count += 2)
+            {
+                Engine.Run(2.5f);
+                Tap(box1);
+                Tap(box2);
+            }
+            Engine.Run(2.6f);
+            Assert.Equal(1f, Fill, 4);
+            Tap(box2);
+            Tap(box1);
+            Assert.Equal((0, 5, "SlimeBreak2"), (marks.childCount, pieces.childCount, pieces.GetChild(4).GetComponent<SpriteRenderer>().sprite.name));
+            Engine.Run(4.6f);
+            Assert.Equal((0f, -0.6f, 1), (GameObject.Find("MBMix1").transform.localScale.x, At("Back").y, Ads(Log)));
+            Tap("RestBtn");
+            Engine.Run(0.6f);
+            Assert.Equal((0, 0f, 1f, -2.15f), (pieces.childCount, Fill, GameObject.Find("MBMix1").transform.localScale.y, At("Hand1").x));
+        }
+        Input.SetKey(KeyCode.Escape, true);
+        Engine.Frame(1f / 60);
+        Assert.Equal("SlimeSelection", ActiveScene);
+    }
+
     [Theory]
     [InlineData(typeof(SMScene5Poking), "0", "SMScene6Jeggling")]
     [InlineData(typeof(SMScene6Jiggle), "SMScene1", "SMScene7Racket")]
