@@ -141,6 +141,8 @@ public class MixingTests : SceneTest
         item.ChangeImage = Sprites("Held", 2);
         item.Shadow = Make("Shadow");
         item.DownObjectOff = Make("Label");
+        int released = 0;
+        item.onEvent2.AddListener(() => released++);
         Engine.Frame(1f / 60);
         Press(item.gameObject);
         Assert.False(item.DownObjectOff.activeSelf);
@@ -148,6 +150,7 @@ public class MixingTests : SceneTest
         Press(new Vector3(3, 0));
         Release();
         Engine.Run(0.7f);
+        Assert.Equal(1, released);
         Assert.True(item.GetComponent<BoxCollider>().enabled);
         Assert.Equal(5f, item.transform.localPosition.x, 3);
         Assert.Equal((1f, true), (item.Shadow.transform.localScale.x, item.DownObjectOff.activeSelf));

@@ -30,12 +30,9 @@ namespace UnityEngine
                 behaviour.Message("Start", null);
             }
             MouseEvents();
-            foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.started))
+            foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.started && b.isActiveAndEnabled))
             {
-                if (behaviour.isActiveAndEnabled)
-                {
-                    behaviour.Message("Update", null);
-                }
+                behaviour.Message("Update", null);
             }
             foreach (Routine routine in routines.ToList())
             {

@@ -25,14 +25,14 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
 
         public static T Instantiate<T>(T original) where T : Object
-            => (T)(Object)((GameObject)(Object)original).Clone(null);
+            => (T)(Object)(original as GameObject).Clone(null);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
             => Instantiate(original, position, rotation, null);
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
-            GameObject clone = ((GameObject)(Object)original).Clone(parent);
+            GameObject clone = (original as GameObject).Clone(parent);
             clone.transform.position = position;
             clone.transform.eulerAngles = rotation.eulerAngles;
             return (T)(Object)clone;
@@ -67,7 +67,7 @@ namespace UnityEngine
 
         public bool activeSelf => active;
 
-        public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value) => active = value;
 
@@ -89,12 +89,9 @@ namespace UnityEngine
             // MonoBehaviour's own field is the engine's bookkeeping, not the component's state.
             for (Type t = type; original != null && t != typeof(Component); t = t.BaseType)
             {
-                foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => t != typeof(MonoBehaviour)))
                 {
-                    if (t != typeof(MonoBehaviour))
-                    {
-                        field.SetValue(component, field.GetValue(original));
-                    }
+                    field.SetValue(component, field.GetValue(original));
                 }
             }
             component.gameObject = this;
