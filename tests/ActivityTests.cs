@@ -20,7 +20,7 @@ public class ActivityTests : SceneTest
             Set(scene, "Bar", bar);
         }
         Names("Home", "Rate", "Back", "Forward", "JelSet", "Center", "HandHint");
-        Button("RestBtn", scene.gameObject, new[] { "Rest", "RestBtn", "RestBtnClick", "ResetItems" }.First(m => typeof(T).GetMethod(m, (System.Reflection.BindingFlags)52) != null));
+        Button("RestBtn", scene.gameObject, new[] { "Rest", "RestBtn", "RestBtnClick", "ResetItems" }.First(m => typeof(T).GetMethod(m, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic) != null));
         Sounds("SlimeBreak", "SlimePunch", "SlimeJiggle", "RacketHit", "fabulous");
         foreach (string field in new[] { "ColorSpriteClick", "FrontColorSpriteClick", "SlimeBigLayer", "SlimeBreak", "BowlColorLayer", "BallImage", "RactHitImage", "FirstShape", "SecondShape", "SecondSubShape", "Frist", "Second", "Third", "SingleFinger", "MultiFinger" }.Where(f => typeof(T).GetField(f) != null))
         {
