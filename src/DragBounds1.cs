@@ -38,8 +38,12 @@ public class DragBounds1 : MonoBehaviour
         transform.localPosition = new Vector3(x, startPos.y, startPos.z);
         GameObject.Find("HandR2").transform.localPosition = new Vector3(-x, startPos.y, startPos.z);
         // The halves widen from their 0.5 scale to 1 as the hands go out.
-        Stretch("MBMix1", 0.5f + 0.5f * (startPos.x - x) / (startPos.x - minX));
-        Stretch("MBMix3", 0.5f + 0.5f * (startPos.x - x) / (startPos.x - minX));
+        float width = 0.5f + 0.5f * (startPos.x - x) / (startPos.x - minX);
+        foreach (string half in new[] { "MBMix1", "MBMix3" })
+        {
+            Transform t = GameObject.Find(half).transform;
+            t.localScale = new Vector3(width, t.localScale.y, t.localScale.z);
+        }
 
         if (x <= minX && !isStretched)
         {
@@ -64,11 +68,5 @@ public class DragBounds1 : MonoBehaviour
         GameObject.Find("MBMix3").GetComponent<SpriteRenderer>().sprite = FindObjectOfType<ImageCollection>().StrachBaseRight[GameManager.Instance.ItemColorSelect - 1];
         GameObject.Find("MBMix1").transform.DOScale(0.5f, 0.3f);
         GameObject.Find("MBMix3").transform.DOScale(0.5f, 0.3f);
-    }
-
-    void Stretch(string half, float width)
-    {
-        Transform t = GameObject.Find(half).transform;
-        t.localScale = new Vector3(width, t.localScale.y, t.localScale.z);
     }
 }

@@ -381,8 +381,7 @@ public class ActivityTests : SceneTest
     [InlineData(typeof(SMScene11Sticking), "SMScene1", "SMScene11stick")]
     public void ResultButtonsGoHomeRateBackAndOn(Type activity, string home, string next)
     {
-        GameObject scene = Make("Scene");
-        typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(activity).Invoke(scene, null);
+        GameObject scene = Make("Scene", activity);
         scene.GetComponent<Behaviour>().enabled = false;
         UnityEngine.Object.DontDestroyOnLoad(scene);
         UnityEngine.Object.DontDestroyOnLoad(Sounds("SlimePunch"));

@@ -14,8 +14,8 @@ public class MixingSceneTests : SceneTest
         SceneManager.LoadScene(2);
         Engine.Frame(1f / 60);
         GameManager.Instance.ItemShapeSelect = shape;
-        GameObject host = Make("Scene3");
-        MonoBehaviour scene = (MonoBehaviour)typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(type).Invoke(host, null);
+        GameObject host = Make("Scene3", type);
+        MonoBehaviour scene = host.GetComponent<MonoBehaviour>();
         GameObject[] items = Enumerable.Range(0, 6).Select(i => Make("Item" + i)).ToArray();
         Array.ForEach(items, item => item.transform.localPosition = new Vector3(12, 0));
         if (scene is SMScene3 scene3)
