@@ -145,6 +145,7 @@ public class SMScene7Racket : MonoBehaviour
 
     void RestBtnClick()
     {
+        Bar.SetActive(true);
         GameObject.Find("Rackets").GetComponent<SpriteRenderer>().enabled = true;
         GameObject.Find("Rackets").GetComponent<cs2dButton>().enabled = true;
         GameObject.Find("RestBtn").transform.DOLocalMove(new Vector3(-12f, -2f, 0), 0.1f);

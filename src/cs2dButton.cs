@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A 2D button on a collider: a press sends ActionDown and the release ActionUp to targetObject,
-/// with value for the handlers that take one. A disabled button gets no mouse events, so it sends
-/// nothing.
+/// with value for the handlers that take one. Mouse events still reach a disabled button, so it
+/// checks its own enabled and sends nothing while disabled.
 /// </summary>
 [RequireComponent(typeof(BoxCollider))]
 public class cs2dButton : MonoBehaviour
@@ -25,7 +25,7 @@ public class cs2dButton : MonoBehaviour
 
     void Send(string action)
     {
-        if (!string.IsNullOrEmpty(action))
+        if (enabled && !string.IsNullOrEmpty(action))
         {
             targetObject.SendMessage(action, value);
         }

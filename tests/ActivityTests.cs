@@ -148,6 +148,9 @@ public class ActivityTests : SceneTest
         Assert.Null(GameObject.Find("Bar"));
         Assert.Equal(5, GameObject.Find("JelSet").transform.childCount);
         Assert.False(Get<cs2dButton>("Hand1").enabled || Get<cs2dButton>("Hand2").enabled);
+        // A tap on a disabled hand sends nothing.
+        Tap("Hand1");
+        Assert.Equal(19, Regex.Matches(Log, "Vibrate").Count);
         Engine.Run(3.6f);
         Assert.Equal((-12.5f, -0.6f, 1), (At("Hand1").y, At("Home").y, Ads(Log)));
         Tap("RestBtn");
@@ -200,7 +203,12 @@ public class ActivityTests : SceneTest
         Engine.Run(4f);
         Assert.Equal((-0.6f, 1), (At("Forward").y, Ads(Log)));
         Tap("RestBtn");
-        Assert.True(Get<SpriteRenderer>("Rackets").enabled && Get<cs2dButton>("Rackets").enabled);
+        Assert.True(Get<SpriteRenderer>("Rackets").enabled && Get<cs2dButton>("Rackets").enabled && GameObject.Find("Bar") != null);
+        Tap("Rackets");
+        scene.gameObject.SendMessage("ChangeImageOnHit");
+        scene.gameObject.SendMessage("ChangeImageOnHit");
+        Engine.Run(3.7f);
+        Assert.Equal(1 / 9f, Fill, 4);
     }
 
     [Fact]
@@ -317,6 +325,7 @@ public class ActivityTests : SceneTest
                 Release();
                 Engine.Run(0.6f);
                 Assert.Equal(stretch / 5f, Fill, 4);
+                Assert.Equal(-2.15f, At("HandL1").x, 4);
             }
             Assert.False(left.GetComponent<BoxCollider>().enabled || Get<BoxCollider>("HandR2").enabled || left.GetComponent<DragBounds1>().enabled);
             Engine.Run(4f);

@@ -8,10 +8,11 @@ using Xunit;
 
 public class MixingSceneTests : SceneTest
 {
-    // SMScene3 or SMScene3Mixing with its scene, opened as build index 2.
+    // SMScene3 or SMScene3Mixing with its scene, opened by name from the build settings' list.
     static MonoBehaviour MixingScene(Type type, int shape)
     {
-        SceneManager.LoadScene(2);
+        SceneManager.AddBuildScenes("SplashScreen", "SMScene1", "SMScene2", "SMScene3", "SMScene4");
+        SceneManager.LoadScene("SMScene3");
         Engine.Frame(1f / 60);
         GameManager.Instance.ItemShapeSelect = shape;
         GameObject host = Make("Scene3", type);
@@ -68,7 +69,7 @@ public class MixingSceneTests : SceneTest
     [InlineData(typeof(SMScene3), 2, "3.5 3.5 P 3.5 3.5", "SMScene2")]
     [InlineData(typeof(SMScene3), 3, "3.5 3.5 P 3.5 3.5", "SMScene2")]
     [InlineData(typeof(SMScene3), 4, "-2.5 3.5 3.5 P 3.5", "SMScene2")]
-    [InlineData(typeof(SMScene3Mixing), 4, "-2.5 3.5 3.5 P 3.5", "1")]
+    [InlineData(typeof(SMScene3Mixing), 4, "-2.5 3.5 3.5 P 3.5", "SMScene1")]
     public void ItemsComeInOneByOneAndTheShapeOpensTheColourPanelAtItsStep(Type type, int shape, string steps, string escapeScene)
     {
         MonoBehaviour scene = MixingScene(type, shape);
@@ -171,8 +172,8 @@ public class MixingSceneTests : SceneTest
         Engine.Run(0.15f);
         Assert.Contains(interstitial, Log);
         Engine.Run(1.3f);
-        Assert.Equal("2", ActiveScene);
+        Assert.Equal("SMScene3", ActiveScene);
         Engine.Run(0.1f);
-        Assert.Equal("3", ActiveScene);
+        Assert.Equal("SMScene4", ActiveScene);
     }
 }

@@ -182,6 +182,11 @@ public class MixingTests : SceneTest
             Assert.Equal(1f, item.BowlItemLayerToScaleup.transform.localScale.x, 3);
             Assert.Equal(type == MixingItems.objItemTypes.PowderBowl ? 0f : 1f, item.PowderItemLayerDown.transform.localScale.x, 3);
         }
+        if (type == MixingItems.objItemTypes.PowderBowl)
+        {
+            // The turn back ends just as CompleteCheck pauses the item's tweens.
+            Assert.Equal(0f, item.transform.localEulerAngles.z, 3);
+        }
     }
 
     [Fact]

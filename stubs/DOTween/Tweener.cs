@@ -95,7 +95,7 @@ namespace DG.Tweening
 
 namespace DG.Tweening.Core
 {
-    // Advanced by the engine stand-in once a frame, after the coroutines.
+    // Advanced by the engine stand-in once a frame, in the Update step, before the coroutines.
     internal static class TweenManager
     {
         internal static readonly List<Tweener> tweens = new List<Tweener>();

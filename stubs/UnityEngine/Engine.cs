@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the player loop on a simulated clock, coroutines, Time and Input.
-// Engine, Input.SetKey/SetMouse/SetTouches and Resources.Add are the host's side: the example and
-// the tests call them to do what the Unity player and its scenes do.
+// Engine, Input.SetKey/SetMouse/SetTouches, Resources.Add and SceneManager.AddBuildScenes are the
+// host's side: the example and the tests call them to do what the Unity player and its scenes do.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,7 +18,7 @@ namespace UnityEngine
         internal static int frame;
         static GameObject mouseTarget;
 
-        // One frame: Start, mouse events, Update, coroutines, tweens, Destroy, then a scene load.
+        // One frame: Start, mouse events, Update and the tweens, coroutines, Destroy, a scene load.
         public static void Frame(float dt)
         {
             frame++;
@@ -34,6 +34,7 @@ namespace UnityEngine
             {
                 behaviour.Message("Update", null);
             }
+            DG.Tweening.Core.TweenManager.Update();
             foreach (Routine routine in routines.ToList())
             {
                 if (routine.owner.IsDestroyed || !routine.owner.gameObject.activeInHierarchy)
@@ -45,7 +46,6 @@ namespace UnityEngine
                     routine.Step();
                 }
             }
-            DG.Tweening.Core.TweenManager.Update();
             foreach (Object obj in destroyQueue.ToList())
             {
                 DestroyNow(obj);
@@ -64,7 +64,7 @@ namespace UnityEngine
             }
         }
 
-        // Empties the scene, the clock, PlayerPrefs, tweens, input and Resources.
+        // Empties the scene, the clock, PlayerPrefs, tweens, input, Resources and the build scenes.
         public static void Reset()
         {
             foreach (GameObject obj in objects.ToList())
@@ -116,8 +116,8 @@ namespace UnityEngine
             started.Step();
         }
 
-        // Mouse down over a collider sends OnMouseDown to its enabled behaviours, OnMouseDrag while
-        // held, OnMouseUp to the same object on release.
+        // Mouse down over a collider sends OnMouseDown to its behaviours, enabled or not, as Unity
+        // does; OnMouseDrag while held, OnMouseUp to the same object on release.
         static void MouseEvents()
         {
             string message = Input.GetMouseButtonDown(0) ? "OnMouseDown" : Input.pressed ? "OnMouseDrag" : Input.wasPressed ? "OnMouseUp" : null;
@@ -132,7 +132,7 @@ namespace UnityEngine
             }
             if (message != null && target != null && target.activeInHierarchy)
             {
-                foreach (MonoBehaviour behaviour in target.components.OfType<MonoBehaviour>().Where(b => b.enabled).ToList())
+                foreach (MonoBehaviour behaviour in target.components.OfType<MonoBehaviour>().ToList())
                 {
                     behaviour.Message(message, null);
                 }

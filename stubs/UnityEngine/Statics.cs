@@ -147,14 +147,18 @@ namespace UnityEngine.SceneManagement
     // A load happens at the end of the frame: every object not kept by DontDestroyOnLoad goes.
     public static class SceneManager
     {
+        static readonly List<string> buildScenes = new List<string>();
         static Scene active, pending;
         static bool loading;
 
         public static Scene GetActiveScene() => active;
 
-        public static void LoadScene(string sceneName) => Request(new Scene { name = sceneName, buildIndex = -1 });
+        // Host side: the build settings' scenes in order, which give a scene its build index and name.
+        public static void AddBuildScenes(params string[] sceneNames) => buildScenes.AddRange(sceneNames);
 
-        public static void LoadScene(int sceneBuildIndex) => Request(new Scene { name = "", buildIndex = sceneBuildIndex });
+        public static void LoadScene(string sceneName) => Request(new Scene { name = sceneName, buildIndex = buildScenes.IndexOf(sceneName) });
+
+        public static void LoadScene(int sceneBuildIndex) => Request(new Scene { name = sceneBuildIndex < buildScenes.Count ? buildScenes[sceneBuildIndex] : "", buildIndex = sceneBuildIndex });
 
         static void Request(Scene scene)
         {
@@ -181,6 +185,7 @@ namespace UnityEngine.SceneManagement
         {
             active = new Scene { name = "" };
             loading = false;
+            buildScenes.Clear();
         }
     }
 }
