@@ -13,7 +13,7 @@ public class ImageCollection : MonoBehaviour
         {
             if (instance == null)
             {
-                instance = new ImageCollection();
+                instance = FindObjectOfType<ImageCollection>();
             }
             return instance;
         }

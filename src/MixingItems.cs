@@ -167,9 +167,9 @@ public class MixingItems : MonoBehaviour
             Scl = new Vector3(Scl.x + 0.1f, Scl.y + 0.1f, 0);
             transform.DOScale(Scl, 1f).SetEase(Ease.InCirc, 1f, 1f).SetLoops(-1, LoopType.Yoyo);
         }
-        // AudioSource is added only when an item or press clip exists; every later PlayOneShot,
-        // including the end sound, expects this component on the object.
-        if(ItemSound!=null ||mouseDownItemSound!=null)
+        // AudioSource is added only when an item, press or end clip exists; every later PlayOneShot
+        // expects this component on the object.
+        if(ItemSound!=null ||mouseDownItemSound!=null || endSound!=null)
             gameObject.AddComponent<AudioSource>( );
         if (IsClickAble)
         {
@@ -368,7 +368,7 @@ public class MixingItems : MonoBehaviour
         }
         else
         {
-            transform.gameObject.transform.DORotate(new Vector3(0, 0, itemRotateValue.z * 1), 1f, RotateMode.WorldAxisAdd);
+            transform.gameObject.transform.DORotate(new Vector3(0, 0, itemRotateValue.z * -1), 1f, RotateMode.WorldAxisAdd);
         }
         CompleteCheck( );
 
@@ -579,7 +579,7 @@ public class MixingItems : MonoBehaviour
         }
         else
         {
-            transform.gameObject.transform.DORotate(new Vector3(0, 0, itemRotateValue.z * 1), 1f, RotateMode.WorldAxisAdd);
+            transform.gameObject.transform.DORotate(new Vector3(0, 0, itemRotateValue.z * -1), 1f, RotateMode.WorldAxisAdd);
         }
         CompleteCheck( );
     }

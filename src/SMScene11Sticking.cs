@@ -112,7 +112,7 @@ public class SMScene11Sticking : MonoBehaviour
                             containInstance.GetComponent<SpriteRenderer>().sprite = SingleFinger[GameManager.Instance.ItemColorSelect - 1];
                             containInstance.GetComponent<SpriteRenderer>().DOColor(new Color(1f, 1f, 1f, 1), 0.5f);
 
-                            GameObject.Find("Hand1").transform.DOLocalMove(mousePos, 0.5f).OnComplete(JellyOff);
+                            GameObject.Find("Hand1").transform.DOLocalMove(mousePos, 0.5f).OnComplete(JellyMove);
                             GameObject.Find("Hand1").transform.DOLocalMove(new Vector3(mousePos.x, mousePos.y + 2f, 0), 1f).SetDelay(0.5f).OnComplete(JellyOff);
 
                             GameObject.Find("MBMix1").transform.DOScale(new Vector3(0.8f, 1, 0), 1).SetDelay(0.5f);

@@ -41,6 +41,7 @@ public class SMScene3 : MonoBehaviour
 
     public GameObject MixBar;
     int HandHitCount;
+    int shapeFrameCount;
     public Sprite[] Mixanim;
 
     /// <summary>
@@ -190,8 +191,8 @@ public class SMScene3 : MonoBehaviour
             isclick = true;
             clickClueCount++;
             GameObject.Find("GlueHand").GetComponent<cs2dButton>().enabled = false;
-            // After the hand has been re-enabled, a third tap sets isclick but never clears it.
-            // Later taps are then ignored until PanelOn or CallingNextItems clears it.
+            // After the hand has been re-enabled, a third tap only clears isclick again and leaves
+            // the button off.
             if (clickClueCount < 3)
             {
                 GameObject.Find("BGlue").transform.DOScale(.25f * clickClueCount, .5f).SetDelay(.15f); GameObject.Find("GlueHand").transform.DORotate(
@@ -212,6 +213,10 @@ public class SMScene3 : MonoBehaviour
                 yield return new WaitForSeconds(2f);
                 isclick = false;
                 GameObject.Find("GlueHand").GetComponent<cs2dButton>().enabled = true;
+            }
+            else
+            {
+                isclick = false;
             }
         }
 
@@ -249,6 +254,10 @@ public class SMScene3 : MonoBehaviour
                 yield return new WaitForSeconds(1f);
                 isclick = false;
                 GameObject.Find("HWHand").GetComponent<cs2dButton>().enabled = true;
+            }
+            else
+            {
+                isclick = false;
             }
         }
 
@@ -405,10 +414,9 @@ public class SMScene3 : MonoBehaviour
     }
     bool handHits;
     /// <summary>
-    /// One mixing tap. HandsOff must clear handHits before another tap counts. The button is
-    /// disabled here, and nothing shown re-enables it. Taps 1 to 8 each show Mixanim[0] to
-    /// Mixanim[7], so Mixanim needs eight frames. Once 8 taps are reached, a further tap reveals
-    /// the Next button.
+    /// One mixing tap. HandsOff must clear handHits and re-enable the button before another tap
+    /// counts. Taps 1 to 8 each show Mixanim[0] to Mixanim[7], so Mixanim needs eight frames.
+    /// Once 8 taps are reached, a further tap reveals the Next button.
     /// </summary>
     void HandHit()
     {
@@ -449,24 +457,24 @@ public class SMScene3 : MonoBehaviour
     {
         Debug.Log("Hands oFf");
         GameObject.Find("MHand1").GetComponent<Animator>().SetBool("Mix", false);
+        GameObject.Find("MHand1").GetComponent<cs2dButton>().enabled = true;
         handHits = false;
     }
 
 	/// <summary>
 	/// Advances the MBMixFL frame up to the fifth. From the fourth frame on, it flags GameManager
-	/// so mixing may start. This shares HandHitCount with HandHit, so calls here change which
-	/// Mixanim frame mixing starts from.
+	/// so mixing may start. It keeps its own count, so mixing still starts from Mixanim[0].
 	/// </summary>
 	public void ChangeImage()
 	{
-        if(HandHitCount < 5)
+        if(shapeFrameCount < 5)
 		{
-            HandHitCount++;
-            GameObject.Find("MBMixFL").GetComponent<SpriteRenderer>().sprite = MixAnimShape[GameManager.Instance.ItemShapeSelect - 1].Items[HandHitCount - 1];
+            shapeFrameCount++;
+            GameObject.Find("MBMixFL").GetComponent<SpriteRenderer>().sprite = MixAnimShape[GameManager.Instance.ItemShapeSelect - 1].Items[shapeFrameCount - 1];
             Debug.Log("Change Image calling");
         }
 
-        if(HandHitCount>3)
+        if(shapeFrameCount>3)
 		{
             GameManager.Instance.mixStartAfterAnimation = true;
 		}

@@ -24,6 +24,7 @@ public class SMScene3Mixing : MonoBehaviour
     public Color[] ColorGradient;
     public GameObject MixBar;
     int HandHitCount = 0;
+    int shapeFrameCount = 0;
     public Sprite[] Mixanim;
     private bool handHits;
     [Serializable]
@@ -161,8 +162,7 @@ public class SMScene3Mixing : MonoBehaviour
             isclick = true;
             this.clickClueCount += 1;
             GameObject.Find("GlueHand").GetComponent<cs2dButton>().enabled = false;
-            // From the third tap on, neither isclick nor the button is restored, so further taps
-            // are ignored.
+            // From the third tap on, only isclick is restored; the button stays off.
             if (this.clickClueCount < 3)
             {
                 GameObject.Find("BGlue").transform.DOScale(0.25f * this.clickClueCount, 0.5f).SetDelay(0.15f);
@@ -177,6 +177,9 @@ public class SMScene3Mixing : MonoBehaviour
                 yield return new WaitForSeconds(2f);
                 isclick = false;
                 GameObject.Find("GlueHand").GetComponent<cs2dButton>().enabled = true;
+            }
+            else {
+                isclick = false;
             }            
         }
     }
@@ -207,6 +210,9 @@ public class SMScene3Mixing : MonoBehaviour
                 yield return new WaitForSeconds(1f);
                 isclick = false;
                 GameObject.Find("HWHand").GetComponent<cs2dButton>().enabled = true;
+            }
+            else {
+                isclick = false;
             }
         }
     }
@@ -328,8 +334,8 @@ public class SMScene3Mixing : MonoBehaviour
 
     /// <summary>
     /// Each mixing tap shows the next frame from Mixanim for up to 8 taps. The Animator's "Mix"
-    /// flag and handHits block further taps until HandsOff clears them. The tap after the eighth
-    /// shows the next button.
+    /// flag, handHits and the disabled button block further taps until HandsOff clears them. The
+    /// tap after the eighth shows the next button.
     /// </summary>
     void HandHit() {
         if (!handHits) {
@@ -362,23 +368,24 @@ public class SMScene3Mixing : MonoBehaviour
     public void HandsOff() {
         Debug.Log("Hands oFf");
         GameObject.Find("MHand1").GetComponent<Animator>().SetBool("Mix", false);
+        GameObject.Find("MHand1").GetComponent<cs2dButton>().enabled = true;
         handHits = false;
     }
 
     /// <summary>
-    /// Steps the pour-shape frames up to 5. It shares HandHitCount with the mixing taps, so mixing
-    /// continues from the count this leaves.
+    /// Steps the pour-shape frames up to 5. It keeps its own count, so mixing still starts from
+    /// Mixanim[0].
     /// </summary>
     public void ChangeImage()
     {
-        if (HandHitCount < 5)
+        if (shapeFrameCount < 5)
         {
-            HandHitCount += 1;
-            GameObject.Find("MBMixFL").GetComponent<SpriteRenderer>().sprite = MixAnimShape[HandHitCount - 1];
+            shapeFrameCount += 1;
+            GameObject.Find("MBMixFL").GetComponent<SpriteRenderer>().sprite = MixAnimShape[shapeFrameCount - 1];
             Debug.Log("Change Image calling");
         }
         // After the fourth frame, mixing is allowed to start.
-        if (HandHitCount > 3)
+        if (shapeFrameCount > 3)
         {
             GameManager.Instance.mixStartAfterAnimation = true;
         }

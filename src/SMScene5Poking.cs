@@ -54,7 +54,7 @@ public class SMScene5Poking : MonoBehaviour
             foreach (Touch touch in Input.touches)
             {
 
-                Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+                Ray ray = Camera.main.ScreenPointToRay(touch.position);
 
                 RaycastHit hit;
 

@@ -152,6 +152,7 @@ public class SMScene6Jiggle : MonoBehaviour
             GameObject.Find("Hand2").transform.DOLocalMove(new Vector3(-2f, -12.5f, 0), 0.1f);
             Bar.SetActive(false);
             BtnCall();
+            SoundManager.PlaySfx("SlimeBreak");
         }
 
         PlaySound();

@@ -149,9 +149,12 @@ public class SMScene7Racket : MonoBehaviour
         GameObject.Find("Rackets").GetComponent<SpriteRenderer>().enabled = true;
         GameObject.Find("Rackets").GetComponent<cs2dButton>().enabled = true;
         GameObject.Find("RestBtn").transform.DOLocalMove(new Vector3(-12f, -2f, 0), 0.1f);
-        // Resetting num keeps the next ChangeImageOnHit call as the first of the pair.
-        countHits = 0;
+        // Resetting num keeps the next ChangeImageOnHit call as the first of the pair. ResetHit
+        // counts one more hit, so from -1 it empties the bar; it also brings the ball back and
+        // hides the splash.
+        countHits = -1;
         num = 0;
+        ResetHit();
     }
 
     public void Home()

@@ -108,8 +108,8 @@ public class SMScene9Pressing : MonoBehaviour
         // Pausing first stops any pressing tween on MBMix1 before the final stretch to 1.3 tall by
         // 0.7 wide.
         GameObject.Find("MBMix1").transform.DOPause();
-        GameObject.Find("MBMix1").transform.DOScaleY(1.3f, 0.5f).SetEase(Ease.Linear);
         GameObject.Find("MBMix1").transform.DOPause();
+        GameObject.Find("MBMix1").transform.DOScaleY(1.3f, 0.5f).SetEase(Ease.Linear);
         GameObject.Find("MBMix1").transform.DOScaleX(0.7f, 0.5f).SetEase(Ease.Linear);
 
         GameObject.Find("RestBtn").transform.DOLocalMove(new Vector3(-5, -3, 0), .1f).SetDelay(1.5f);

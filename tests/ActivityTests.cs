@@ -204,6 +204,9 @@ public class ActivityTests : SceneTest
         Assert.Equal((-0.6f, 1), (At("Forward").y, Ads(Log)));
         Tap("RestBtn");
         Assert.True(Get<SpriteRenderer>("Rackets").enabled && Get<cs2dButton>("Rackets").enabled && GameObject.Find("Bar") != null);
+        Engine.Run(1f);
+        Assert.Equal((0f, 0f, false), (Fill, At("MBMix5").y, Get<SpriteRenderer>("Slip1").enabled));
+        Assert.Equal(-1f, At("MBMix3").y, 4);
         Tap("Rackets");
         scene.gameObject.SendMessage("ChangeImageOnHit");
         scene.gameObject.SendMessage("ChangeImageOnHit");
@@ -290,7 +293,7 @@ public class ActivityTests : SceneTest
         Engine.Run(1.05f);
         Assert.True(Get<SpriteRenderer>("Slip1").enabled);
         Engine.Run(1.5f);
-        Assert.Equal((0.7f, 1), (GameObject.Find("MBMix1").transform.localScale.x, Ads(Log)));
+        Assert.Equal((0.7f, 1.3f, 1), (GameObject.Find("MBMix1").transform.localScale.x, GameObject.Find("MBMix1").transform.localScale.y, Ads(Log)));
     }
 
     [Fact]

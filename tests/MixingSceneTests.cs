@@ -105,7 +105,10 @@ public class MixingSceneTests : SceneTest
         Engine.Run(2f);
         Assert.Equal(0.25f, GameObject.Find("BGlue").transform.localScale.x, 3);
         Tap("GlueHand");
-        Engine.Run(2.6f);
+        Engine.Run(2.05f);
+        // A tap on the re-enabled hand as it slides away must not lock the later steps.
+        Tap("GlueHand");
+        Engine.Run(0.55f);
         Assert.Equal((0.5f, -12f, 3.5f), (GameObject.Find("BGlue").transform.localScale.x, At("GlueHand").x, At("Item1").x));
 
         for (int taps = 1; taps <= 3; taps++)
@@ -151,6 +154,12 @@ public class MixingSceneTests : SceneTest
         Engine.Run(0.3f);
         Assert.NotNull(GameObject.Find("MixBar"));
 
+        // The items' pours step the shape frames before mixing starts.
+        for (int frame = 1; frame <= 5; frame++)
+        {
+            scene.gameObject.SendMessage("ChangeImage");
+        }
+        Assert.Equal(("Frame5", true), (Get<SpriteRenderer>("MBMixFL").sprite.name, GameManager.Instance.mixStartAfterAnimation));
         GameObject hand = GameObject.Find("MHand1");
         for (int hit = 0; hit < 8; hit++)
         {
@@ -158,9 +167,8 @@ public class MixingSceneTests : SceneTest
             Assert.Equal("Mixanim" + (hit + 1), Get<SpriteRenderer>("MBMix").sprite.name);
             Tap(hand);
             Assert.Equal("Mixanim" + (hit + 1), Get<SpriteRenderer>("MBMix").sprite.name);
-            // The end of the mixing clip: its event and its re-enabled button.
+            // The end of the mixing clip.
             scene.gameObject.SendMessage("HandsOff");
-            hand.GetComponent<cs2dButton>().enabled = true;
         }
         Tap(hand);
         Engine.Run(2.05f);

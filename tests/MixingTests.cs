@@ -189,6 +189,21 @@ public class MixingTests : SceneTest
         }
     }
 
+    [Theory]
+    [InlineData(MixingItems.objItemTypes.Liquied)]
+    [InlineData(MixingItems.objItemTypes.Butter)]
+    public void ItemTurnedRightTurnsBackAndGoesHomeWithItsEndSound(MixingItems.objItemTypes type)
+    {
+        MixingItems item = Item(type);
+        item.OutFromScreen = item.isrotateLeft = false;
+        item.ChangeSpriteofItem = Sprites("Pour", 5);
+        item.endSound = Clip("Done");
+        item.isPlaySoundOnEndActivity = true;
+        Drag(item, Vector3.zero);
+        Engine.Run(6f);
+        Assert.Equal((0f, 5f), (item.transform.localEulerAngles.z, item.transform.localPosition.x));
+    }
+
     [Fact]
     public void ButterTrayStaysPutAndTakesOneClickPerPieceAndOneMore()
     {
